@@ -82,7 +82,11 @@ namespace Dorvitec.Security
 
             byte[] sourceBytes = new byte[sourceString.Length]; // 用實際的加密字元長度
 
-            desDecStream.Read(sourceBytes, 0, sourceBytes.Length);//讀取
+            int offset = 0, count;
+            while ((count = desDecStream.Read(sourceBytes, offset, sourceBytes.Length - offset)) > 0)//讀取
+            {
+                offset += count;
+            }
             return System.Text.Encoding.UTF8.GetString(sourceBytes).Trim('\0');//傳回解密後程式碼。
         }
 
