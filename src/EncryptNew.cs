@@ -87,7 +87,12 @@ namespace Dorvitec.Security
             {
                 offset += count;
             }
-            return System.Text.Encoding.UTF8.GetString(sourceBytes).Trim('\0');//傳回解密後程式碼。
+
+            desDecStream.Close();
+            memstream.Close();
+            des.Dispose();
+
+            return System.Text.Encoding.UTF8.GetString(sourceBytes, 0, offset);//傳回解密後程式碼。
         }
 
     }

@@ -15,6 +15,7 @@ namespace Dorvitec.Security.Tests
         public void SharedKeyRoundTripsAndMatchesDesCbc()
         {
             Assert.Equal(Text, DorvitecDecEncryption.Decode(DorvitecDecEncryption.Encode(Text)));
+            Assert.Equal("\0a\0", DorvitecDecEncryption.Decode(DorvitecDecEncryption.Encode("\0a\0")));
             Assert.Equal("CooM4tptnCw=", DorvitecDecEncryption.Encode("hi"));
         }
 
@@ -40,6 +41,7 @@ namespace Dorvitec.Security.Tests
         {
             EncryptNew encrypt = new EncryptNew();
             Assert.Equal(Text, encrypt.Decode(encrypt.Encode(Text)));
+            Assert.Equal("\0a\0", encrypt.Decode(encrypt.Encode("\0a\0")));
             Assert.Equal(Text, encrypt.Decode(DorvitecDecEncryption.Encode(Text)));
         }
 
